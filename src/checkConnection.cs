@@ -1,0 +1,12 @@
+using System.Net.NetworkInformation;
+
+namespace outlookAttachmentReminder
+{
+    class checkConnection
+    {
+        public static bool isNetWorkconnected()
+        {
+            return NetworkInterface.GetIsNetworkAvailable();
+        }
+    }
+}
