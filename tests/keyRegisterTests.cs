@@ -26,7 +26,7 @@ namespace outlookAttachmentReminder
                     var stream = client.GetStream();
                     var reader = new StreamReader(stream);
                     var requestLine = reader.ReadLine();
-                    while (reader.ReadLine() != "") { }
+                    while (!string.IsNullOrEmpty(reader.ReadLine())) { }
                     var answer = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: 0\r\n\r\n");
                     stream.Write(answer, 0, answer.Length);
                     return requestLine;
