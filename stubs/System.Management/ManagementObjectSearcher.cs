@@ -22,7 +22,7 @@ namespace System.Management
             switch (query.Split(' ').Last())
             {
                 case "Win32_DiskDrive":
-                    var models = Directory.GetFiles("/sys/block").Select(disk => disk + "/device/model");
+                    var models = Directory.GetDirectories("/sys/block").Select(disk => disk + "/device/model");
                     properties["Model"] = Read(models.FirstOrDefault(File.Exists));
                     break;
                 case "Win32_OperatingSystem":
